@@ -1,0 +1,95 @@
+using UnityEngine;
+using PathologicalGames;
+
+public class beOldman : ItemBase {
+
+	public GameObject oldDaythuyen;
+	Transform Player;
+	float speed;
+	float time;
+	Animator ani;
+	Vector2 v2;
+	Vector2 v1;
+	int vacham =1;
+	// Use this for initialization
+	void Start () 
+	{
+		Player = GameObject.Find ("PlayerControl").transform;
+		ani = oldDaythuyen.GetComponent<Animator> ();
+	}
+	
+	void OnEnable()
+	{
+		if (ManagerController.Ins.easy) 
+		{
+			time = 2;
+		} 
+		else 
+		{
+			time = 1;
+		}
+		vacham = 1;
+		speed = 0;
+		CancelInvoke ("Sinhca");
+	}
+
+	void Update () 
+	{
+		if (speed > 0) 
+		{
+			transform.Translate (Vector2.right * speed*Time.deltaTime);
+			
+		}
+	}
+
+	void OnTriggerEnter2D(Collider2D other)
+	{
+		if (other.tag == "vachamp") 
+		{
+			if (vacham == 1) 
+			{
+				PlayerControl.Instance.Be = transform;
+				vacham = 0;
+				speed = 1;
+				Player.SetParent (transform);
+				CancelInvoke ("Sinhca");
+				InvokeRepeating ("Sinhca", 1, time);
+				ani.enabled = false;
+				ani.enabled = true;
+			}
+		}
+		if(other.tag == "ground")
+		{
+			PlayerControl.Instance.Be = null;
+			ani.enabled = false;
+			CancelInvoke ("Sinhca");
+			Player.SetParent(null);
+			speed = 0 ;
+		}
+	}
+	void Sinhca()
+	{
+		v2 = new Vector2 (Random.Range (150, 200), 350);
+		v1 = new Vector2 (-Random.Range (50, 100), 350);
+		float x ;
+		float y1 = Random.Range(3 , 4);
+		float y2 = Random.Range(-3 , -4);
+		int i = Random.Range(0 , 3);
+		if(i<2)
+		{
+			x = y1;
+			PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectFish , transform.position + new Vector3(x ,-0.3f , 0) , Quaternion.identity);
+			GameObject Fish =  PoolManager.Pools["enemy"].Spawn (PlayerControl.Instance.Fish, transform.position + new Vector3 (x, 0, 0), Quaternion.identity).gameObject;
+			Fish.gameObject.GetComponent<Rigidbody2D> ().AddForce (v1);
+			Fish.transform.localScale = new Vector3(-1,1,1);
+		}
+		else
+		{
+			x = y2;
+			PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectFish , transform.position + new Vector3(x ,-0.3f , 0) , Quaternion.identity);
+			Transform Fish2 =  PoolManager.Pools["enemy"].Spawn (PlayerControl.Instance.Fish, transform.position + new Vector3 (x, 0, 0), Quaternion.identity);
+			Fish2.gameObject.GetComponent<Rigidbody2D> ().AddForce (v2);
+			Fish2.localScale = Vector3.one;
+		}
+	}
+}
