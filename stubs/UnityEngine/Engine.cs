@@ -38,6 +38,7 @@ namespace UnityEngine
         /// <summary>Empties the scene and the clocks, for a fresh start in the same process.</summary>
         public static void Reset()
         {
+            foreach (var go in objects.ToList()) Forget(go);
             foreach (var l in new IList[] { objects, behaviours, animators, colliders, bodies, invokes, coroutines }) l.Clear();
             Physics2D.contacts.Clear();
             Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
@@ -82,8 +83,11 @@ namespace UnityEngine
         {
             foreach (var t in go.transform.AllBelow().ToList())
                 if (t.gameObject.activeInHierarchy)
+                {
+                    foreach (var a in t.gameObject.components.OfType<Animator>()) a.Rebind();
                     foreach (var mb in t.gameObject.components.OfType<MonoBehaviour>().ToList())
                         if (mb.gameObject.activeInHierarchy) Wake(mb);
+                }
         }
 
         internal static void Deactivate(GameObject go)

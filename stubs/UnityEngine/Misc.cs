@@ -157,13 +157,23 @@ namespace UnityEngine
 
         Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
         Dictionary<string, int> integers = new Dictionary<string, int>();
-        string state;
+        string state, defaultState;
         float stateTime;
 
         public string CurrentState => state;
 
-        public void SetClip(string stateName, float length, bool loop, params (float time, string method)[] events) =>
+        /// <summary>The first clip given is the default state, which plays whenever the object becomes active.</summary>
+        public void SetClip(string stateName, float length, bool loop, params (float time, string method)[] events)
+        {
             clips[stateName] = new Clip { length = length, loop = loop, events = events };
+            defaultState ??= stateName;
+        }
+
+        internal void Rebind()
+        {
+            state = defaultState;
+            stateTime = -1e-4f;
+        }
 
         public void Play(string stateName)
         {

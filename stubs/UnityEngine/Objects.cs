@@ -68,7 +68,7 @@ namespace UnityEngine
             c.go = this;
             components.Add(c);
             Engine.Register(c);
-            if (activeInHierarchy && c is MonoBehaviour mb) Engine.Wake(mb);
+            if (c is MonoBehaviour mb && activeInHierarchy) Engine.Wake(mb);
             return c;
         }
 

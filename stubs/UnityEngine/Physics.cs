@@ -1,5 +1,5 @@
 // Engine stand-in (plain): 2D physics with axis-aligned boxes. Bodies fall and are pushed out of
-// solid colliders that have no body; colliders that begin to overlap send trigger or collision
+// solid colliders that have no body or a kinematic one; colliders that begin to overlap send trigger or collision
 // messages; the casts, as the scripts call them, are overlap tests.
 using System;
 using System.Collections.Generic;
@@ -11,6 +11,8 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float gravityScale = 1;
+        /// <summary>A kinematic body moves by its velocity alone and is not pushed; other bodies stand on it.</summary>
+        public bool isKinematic;
         public float angularVelocity;
         [NonSerialized] internal Vector2 force;
         [NonSerialized] internal float torque;
@@ -36,13 +38,15 @@ namespace UnityEngine
         }
 
         internal virtual Vector2 Size => Vector2.zero;
-        internal Vector2 Centre => transform.position + (Vector3)Vector3.Scale(transform.lossyScale, offset);
+        internal Vector2 Centre => transform.position + transform.rotation * Vector3.Scale(transform.lossyScale, offset);
+        /// <summary>Half the size of the axis-aligned box around the turned box.</summary>
         internal Vector2 Half
         {
             get
             {
-                Vector3 s = Vector3.Scale(transform.lossyScale, Size);
-                return new Vector2(Math.Abs(s.x), Math.Abs(s.y)) / 2;
+                Vector3 s = Vector3.Scale(transform.lossyScale, Size) / 2;
+                Vector3 a = transform.rotation * s, b = transform.rotation * new Vector3(s.x, -s.y, 0);
+                return new Vector2(Math.Max(Math.Abs(a.x), Math.Abs(b.x)), Math.Max(Math.Abs(a.y), Math.Abs(b.y)));
             }
         }
         internal bool Live => enabled && gameObject.activeInHierarchy && !destroyed;
@@ -84,16 +88,17 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var solids = Engine.colliders.Where(c => c.Live && !c.isTrigger && c.attachedRigidbody == null).ToList();
+            var solids = Engine.colliders.Where(c => c.Live && !c.isTrigger && (c.attachedRigidbody == null || c.attachedRigidbody.isKinematic)).ToList();
             foreach (var rb in Engine.bodies.ToList())
             {
                 if (!rb.gameObject.activeInHierarchy) continue;
-                rb.velocity += (gravity * rb.gravityScale + rb.force) * dt;
+                if (!rb.isKinematic) rb.velocity += (gravity * rb.gravityScale + rb.force) * dt;
                 rb.angularVelocity += rb.torque * dt;
                 rb.force = Vector2.zero;
                 rb.torque = 0;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
                 if (rb.angularVelocity != 0) rb.transform.eulerAngles += new Vector3(0, 0, rb.angularVelocity * dt);
+                if (rb.isKinematic) continue;
                 foreach (var own in Engine.colliders.Where(c => c.Live && !c.isTrigger && c.attachedRigidbody == rb).ToList())
                     foreach (var s in solids) PushOut(rb, own, s);
             }
