@@ -293,13 +293,13 @@ public static class Scene
         e.bomE = shell;
         e.danE = shot;
         e.danphaoE = cannon;
-        Clips(soldier, ("eBanSungdai", 1, true, "eBanSungdai", 0.5f), ("eBanSungdaiNgoi", 1, true, "eBanSungdaiNgoi", 0.5f),
+        Clips(soldier, ("eNgi", 1, true, null, 0), ("eBanSungdai", 1, true, "eBanSungdai", 0.5f), ("eBanSungdaiNgoi", 1, true, "eBanSungdaiNgoi", 0.5f),
             ("eBanphao", 1, true, "eBanphao", 0.5f), ("eNgivacnam", 1, true, "eBanphaoNam", 0.5f),
             ("eNembom", 1, true, "eNembom", 0.5f), ("eChem", 0.8f, true, "eChem", 0.4f)).enabled = false;
 
         var flower = Enemy("Flower", "flow");
         flower.AddComponent<FlowerControl>().danhoa = EnemyShot("danhoa", 0, "danhoa", 0);
-        Clips(flower, ("FlowerBan", 1, true, "FlowerBan", 0.5f), ("FlowerDanh", 1, true, "FlowerDanh", 0.5f), ("FlowerDie", 1, false, "DespawnObj", 1));
+        Clips(flower, ("FlowerNgi", 1, true, null, 0), ("FlowerBan", 1, true, "FlowerBan", 0.5f), ("FlowerDanh", 1, true, "FlowerDanh", 0.5f), ("FlowerDie", 1, false, "DespawnObj", 1));
 
         var man = Prefab("oldMan", "oMan", ManLayer);
         Box(man, 0.5f, 1, true);
@@ -313,10 +313,11 @@ public static class Scene
 
         var tank = Enemy("Tank", "tank", 0, 2.5f, 1.5f);
         var tb = tank.AddComponent<TankBoss>();
+        tb.health = 100;
         tb.danTank = shell;
         tb.danTank2 = missile.transform;
         tb.EffectTank = Effect("EffectTank");
-        Clips(tank, ("tankban", 1, true, "Bandan", 0.5f));
+        Clips(tank, ("tankrun", 1, true, null, 0), ("tankban", 1, true, "Bandan", 0.5f));
 
         var boss = Enemy("Boss", "boss", 0, 2, 2.5f);
         var bm = boss.AddComponent<bossMap4>();

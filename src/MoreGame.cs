@@ -21,6 +21,7 @@ public class MoreGame : MonoBehaviour {
 
     public void MoreGane()
     {
+        ManagerController.Ins.MoreGame2();
     }
 	public void HidePopup()
     {

@@ -20,7 +20,7 @@ public class TankBoss : ItemBase
 
 	}
 	
-	void Enable()
+	void OnEnable()
 	{
 		health = 100;
 		active = false;
