@@ -347,12 +347,13 @@ public static class Scene
         laser.tag = "laser";
         Box(laser, 0.6f, 3, true);
 
+        // The log turns as it rolls, so its boxes are square about its middle.
         var log = Prefab("DaLan");
         Body(log, 0, true);
-        Box(log, 2.2f, 1.5f, true, 0, 0.6f);
+        Box(log, 1.6f, 1.6f, true);
         var logDeck = Child("Deck", log.transform);
         logDeck.layer = GroundLayer;
-        Box(logDeck, 2, 0.3f, false);
+        Box(logDeck, 1, 1, false);
         log.AddComponent<DaLancontrol>();
 
         var raft = Prefab("Be");
