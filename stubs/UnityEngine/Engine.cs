@@ -94,7 +94,9 @@ namespace UnityEngine
         {
             foreach (var t in go.transform.AllBelow().ToList())
             {
-                if (t != go.transform && !t.gameObject.activeSelf) continue;
+                bool wasActive = true;
+                for (var up = t; up != go.transform && wasActive; up = up.parent) wasActive = up.gameObject.activeSelf;
+                if (!wasActive) continue;
                 foreach (var mb in t.gameObject.components.OfType<MonoBehaviour>().ToList())
                 {
                     StopCoroutines(c => c.owner == mb);
