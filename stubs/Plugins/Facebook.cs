@@ -12,8 +12,8 @@ namespace Facebook.Unity
     public delegate void InitDelegate();
     public delegate void HideUnityDelegate(bool isUnityShown);
 
-    public enum HttpMethod { GET, POST, DELETE }
-    public enum ShareDialogMode { AUTOMATIC, NATIVE, WEB, FEED }
+    public enum HttpMethod { GET }
+    public enum ShareDialogMode { FEED }
 
     public interface IResult
     {

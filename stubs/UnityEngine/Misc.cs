@@ -29,7 +29,7 @@ namespace UnityEngine
         public static void Log(object message) => Engine.Print(message?.ToString());
     }
 
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android }
 
     public static class Application
     {
@@ -87,7 +87,6 @@ namespace UnityEngine
     {
         public byte[] bytes { get; }
         public TextAsset(byte[] bytes) { this.bytes = bytes; }
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
     }
 
     public static class Resources
@@ -101,7 +100,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Space, Return, Escape, UpArrow, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { Escape, UpArrow, DownArrow, RightArrow, LeftArrow }
 
     public struct Touch
     {
@@ -183,7 +182,6 @@ namespace UnityEngine
         }
 
         public void SetInteger(string name, int value) => integers[name] = value;
-        public int GetInteger(string name) => integers.TryGetValue(name, out int v) ? v : 0;
 
         internal override void OnEnabledChanged(bool value)
         {
@@ -198,7 +196,7 @@ namespace UnityEngine
             float from = stateTime, to = stateTime + dt;
             while (true)
             {
-                float end = clip.loop ? Math.Min(to, clip.length) : Math.Min(to, clip.length);
+                float end = Math.Min(to, clip.length);
                 foreach (var e in clip.events)
                 {
                     if (e.time > from && e.time <= end)
