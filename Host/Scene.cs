@@ -129,9 +129,9 @@ public static class Scene
     }
 
     /// <summary>An effect that goes back to the Explosion pool after 0.8 s.</summary>
-    static Transform Effect(string name, string tag = "Untagged")
+    static Transform Effect(string name)
     {
-        var go = Prefab(name, tag);
+        var go = Prefab(name);
         go.AddComponent<DespawnObj>().id = 1;
         return go.transform;
     }
@@ -231,21 +231,10 @@ public static class Scene
         grenade.AddComponent<bomPControll>();
         p.bomP = grenade.transform;
 
-        var blast = Effect("EffectBomP", "EffectBomP");
-        Box(blast.gameObject, 2, 2, true);
-        p.EffectBomP = blast;
-        p.EffectDanP = Effect("EffectDanP");
-        p.EffectDanP2 = Effect("EffectDanP2");
-        p.EffectNo = Effect("EffectNo");
-        p.EffecteBom = Effect("EffecteBom");
-        p.EffectTrong = Effect("EffectTrong");
-        p.EffectE52 = Effect("EffectE52");
-        p.EffectFish = Effect("EffectFish");
-        p.EffectDanPhao = Effect("EffectDanPhao");
-        p.EffectNo2 = Effect("EffectNo2");
-        p.EffectNo3 = Effect("EffectNo3");
-        p.EffectPDie = Effect("EffectPDie");
-        p.EffectPdie2 = Effect("EffectPdie2");
+        foreach (var f in typeof(PlayerControl).GetFields())
+            if (f.Name.StartsWith("Effect")) f.SetValue(p, Effect(f.Name));
+        p.EffectBomP.tag = "EffectBomP";
+        Box(p.EffectBomP.gameObject, 2, 2, true);
 
         p.item = new List<Transform> { Pickup("Item0", 0) };
         for (int id = 2; id <= 12; id++) p.item.Add(Pickup("Item" + id, id));
@@ -348,20 +337,10 @@ public static class Scene
         Box(laser, 0.6f, 3, true);
 
         // The log turns as it rolls, so its boxes are square about its middle.
-        var log = Prefab("DaLan");
-        Body(log, 0, true);
-        Box(log, 1.6f, 1.6f, true);
-        var logDeck = Child("Deck", log.transform);
-        logDeck.layer = GroundLayer;
-        Box(logDeck, 1, 1, false);
+        var log = Floating("DaLan", 1.6f, 1.6f, 0, 1, 1);
         log.AddComponent<DaLancontrol>();
 
-        var raft = Prefab("Be");
-        Body(raft, 0, true);
-        Box(raft, 2.4f, 1.5f, true, 0, 0.6f);
-        var raftDeck = Child("Deck", raft.transform);
-        raftDeck.layer = GroundLayer;
-        Box(raftDeck, 2.2f, 0.3f, false);
+        var raft = Floating("Be", 2.4f, 1.5f, 0.6f, 2.2f, 0.3f);
         var rower = Child("oldDaythuyen", raft.transform, 0.8f, 0.5f);
         rower.AddComponent<Animator>();
         raft.AddComponent<beOldman>().oldDaythuyen = rower;
@@ -371,6 +350,19 @@ public static class Scene
 
         return new List<GameObject> { soldier, Plane("MayBay", bomb.transform), flower, man, Barrel("Thung"), fence, log, truck,
             raft, tank, boss, master, Plane("MayBay2", bomb.transform), car, crate, Barrel("Thung2"), Barrel("Thung3"), bunker };
+    }
+
+    /// <summary>Something afloat that the hero stands on: a kinematic body with a trigger that
+    /// feels him, and a solid deck on the ground layer.</summary>
+    static GameObject Floating(string name, float w, float h, float oy, float deckW, float deckH)
+    {
+        var go = Prefab(name);
+        Body(go, 0, true);
+        Box(go, w, h, true, 0, oy);
+        var deck = Child("Deck", go.transform);
+        deck.layer = GroundLayer;
+        Box(deck, deckW, deckH, false);
+        return go;
     }
 
     static GameObject Enemy(string name, string tag, int layer = 0, float w = 0.5f, float h = 1)
