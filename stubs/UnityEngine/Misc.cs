@@ -201,8 +201,7 @@ namespace UnityEngine
                 {
                     if (e.time > from && e.time <= end)
                     {
-                        foreach (var mb in gameObject.components.OfType<MonoBehaviour>().ToList())
-                            if (gameObject.activeInHierarchy) Engine.Send(mb, e.method);
+                        Engine.SendToObject(gameObject, e.method);
                         if (state != playing || !isActiveAndEnabled) return;
                     }
                 }

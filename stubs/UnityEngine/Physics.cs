@@ -85,7 +85,8 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var solids = Engine.colliders.Where(c => c.Live && !c.isTrigger && (c.attachedRigidbody == null || c.attachedRigidbody.isKinematic)).ToList();
+            var live = Engine.colliders.Where(c => c.Live).Select(c => (collider: c, body: c.attachedRigidbody)).ToList();
+            var solids = live.Where(x => !x.collider.isTrigger && (x.body == null || x.body.isKinematic)).Select(x => x.collider).ToList();
             foreach (var rb in Engine.bodies.ToList())
             {
                 if (!rb.gameObject.activeInHierarchy) continue;
@@ -96,16 +97,15 @@ namespace UnityEngine
                 rb.transform.position += (Vector3)(rb.velocity * dt);
                 if (rb.angularVelocity != 0) rb.transform.eulerAngles += new Vector3(0, 0, rb.angularVelocity * dt);
                 if (rb.isKinematic) continue;
-                foreach (var own in Engine.colliders.Where(c => c.Live && !c.isTrigger && c.attachedRigidbody == rb).ToList())
-                    foreach (var s in solids) PushOut(rb, own, s);
+                foreach (var own in live.Where(x => x.body == rb && !x.collider.isTrigger))
+                    foreach (var s in solids) PushOut(rb, own.collider, s);
             }
-            var live = Engine.colliders.Where(c => c.Live).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
                 {
-                    Collider2D a = live[i], b = live[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rbb = b.attachedRigidbody;
+                    var (a, ra) = live[i];
+                    var (b, rbb) = live[j];
                     if (ra == null && rbb == null || ra == rbb || !Overlap(a, b)) continue;
                     now.Add((a, b));
                     if (!contacts.Contains((a, b))) Enter(a, b, ra, rbb);
