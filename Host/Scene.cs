@@ -404,25 +404,26 @@ public static class Scene
     /// <summary>A button with the given name; its onClick calls the action.</summary>
     internal static Button Button(string name, Transform parent, UnityEngine.Events.UnityAction action)
     {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent, false);
+        var go = Ui(name, parent);
         go.AddComponent<Image>();
         var b = go.AddComponent<Button>();
         if (action != null) b.onClick.AddListener(action);
         return b;
     }
 
-    internal static Text Text(string name, Transform parent)
+    internal static Text Text(string name, Transform parent) => Ui(name, parent).AddComponent<Text>();
+
+    /// <summary>A UI object under the parent, with a RectTransform.</summary>
+    static GameObject Ui(string name, Transform parent)
     {
         var go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(parent, false);
-        return go.AddComponent<Text>();
+        return go;
     }
 
     internal static GameObject Panel(string name, Transform parent, bool active)
     {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent, false);
+        var go = Ui(name, parent);
         go.SetActive(active);
         return go;
     }
@@ -501,17 +502,15 @@ public static class Scene
 
         public void Joystick(PlayerControl p)
         {
-            var go = new GameObject("Joystick", typeof(RectTransform));
-            go.transform.SetParent(canvas, false);
+            var go = Ui("Joystick", canvas);
             var area = (RectTransform)go.transform;
             area.anchoredPosition = new Vector2(250, 250);
             area.sizeDelta = new Vector2(500, 500);
             var j = go.AddComponent<JoytickControl>();
-            j.Joytick = (RectTransform)new GameObject("Base", typeof(RectTransform)).transform;
-            j.Thumb = (RectTransform)new GameObject("Thumb", typeof(RectTransform)).transform;
+            j.Joytick = (RectTransform)Ui("Base", area).transform;
+            j.Thumb = (RectTransform)Ui("Thumb", area).transform;
             foreach (var r in new[] { j.Joytick, j.Thumb })
             {
-                r.SetParent(area, false);
                 r.anchoredPosition = new Vector2(250, 250);
             }
             j.Joytick.sizeDelta = new Vector2(200, 200);
