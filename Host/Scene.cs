@@ -274,7 +274,9 @@ public static class Scene
         var missile = Prefab("danduoi");
         Body(missile, 0);
         Box(missile, 0.3f, 0.2f, true);
-        missile.AddComponent<danduoi>().SteeringForce = 0.05f;
+        var homing = missile.AddComponent<danduoi>();
+        homing.SteeringForce = 0.05f;
+        homing.Speed = 3;
         var bomb = Prefab("bomBay");
         Body(bomb);
         Box(bomb, 0.3f, 0.3f, true);

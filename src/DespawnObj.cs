@@ -7,6 +7,8 @@ public class DespawnObj : MonoBehaviour {
 	void Start () {
 
 		// Only ids 1 and 10 return to the Explosion pool, after 0.8 s and 1 s; other ids stay.
+		// OnEnable has already scheduled it on the first spawn, so that schedule is replaced.
+		CancelInvoke("Despawn");
 		if (id==1){
 			Invoke("Despawn",0.8f);	
 		}else if (id==10){

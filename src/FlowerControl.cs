@@ -18,6 +18,7 @@ public class FlowerControl : ItemBase
     {
         ani = GetComponent<Animator>();
         // The first call is immediate, then it repeats every 3 seconds.
+        CancelInvoke("RandomAni");
         InvokeRepeating("RandomAni", 0, 3f);
 
     }
@@ -27,8 +28,8 @@ public class FlowerControl : ItemBase
         healthy = 30;
         //chúng ta cần thêm cái này để restart nó lại nếu không cho nó chạy 2 cái cùng lúc.
         CancelInvoke("RandomAni");
-        // OnEnable also runs before Start on the first spawn, so Start's InvokeRepeating would add
-        // a second schedule on top of this one.
+        // OnEnable also runs before Start on the first spawn, so Start cancels this schedule
+        // before it sets its own.
         InvokeRepeating("RandomAni", 0, 3f);
     }
     // Update is called once per frame
@@ -126,11 +127,11 @@ public class FlowerControl : ItemBase
     }
     /// <summary>
     /// Each hit takes off 1 health; with 30 health the 31st hit kills the flower, gives 150 points
-    /// and stops the random actions.
+    /// and stops the random actions; later hits on the dying flower give nothing.
     /// </summary>
     public void FlowerDie()
     {
-        if (healthy <= 0)
+        if (healthy <= 0 && !hoadie)
         {
             PlayerControl.Instance.anDiem(150);
             hoadie = true;

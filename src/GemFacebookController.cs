@@ -153,9 +153,7 @@ public class GemFacebookController : MonoBehaviour
         {
             foreach (object q in result.ResultList)
             {
-                // Instantiate copies a freshly created GameObject, so each entry leaves two
-                // objects in the scene.
-                var test = Instantiate(new GameObject());
+                var test = new GameObject();
                 test.transform.parent = GameObject.Find("Grid").transform;
                 var tese2 = test.AddComponent<Text>();
                 tese2.text = q.ToString();

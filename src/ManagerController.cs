@@ -325,6 +325,9 @@ public class ManagerController : MonoBehaviour
 		PanelVictory.SetActive(false);
 		PanelClose.SetActive(false);
 		PanelPause.SetActive(false);
+		buttonPause.GetComponent<Image>().sprite = imgPause[0];
+		pause = false;
+		Time.timeScale=1;
 	}
 	public void ChonMiss(int lv)
 	{

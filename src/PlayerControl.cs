@@ -640,11 +640,11 @@ public class PlayerControl : MonoBehaviour
                 {
                     StartCoroutine("boolBan");
                     StartCoroutine(BanLienTiep(4));
+                    // Four rounds go per burst. A count of 2 still fires and leaves -2, and the
+                    // next press sees ≤ 0 and switches back.
+                    sldan -= 4;
+                    ShowMenu();
                 }
-                // Four rounds go per press. A count of 2 still fires and leaves -2, and the next
-                // press sees ≤ 0 and switches back.
-                sldan -= 4;
-                ShowMenu();
             }
         }
         else if(loaidan == 2)
@@ -663,9 +663,9 @@ public class PlayerControl : MonoBehaviour
                 {
                     StartCoroutine("boolBan");
                     StartCoroutine(BanLienTiep(1));
+                    sldan--;
+                    ShowMenu();
                 }
-                sldan--;
-                ShowMenu();
             }
         }
         else if (loaidan == 3)
@@ -684,9 +684,9 @@ public class PlayerControl : MonoBehaviour
                 {
                     StartCoroutine("boolBan");
                     StartCoroutine(BanLienTiep(1));
+                    sldan--;           
+                    ShowMenu();
                 }
-                sldan--;           
-                ShowMenu();
             }
         }
 
@@ -738,8 +738,8 @@ public class PlayerControl : MonoBehaviour
 				else if (loaidan == 2)
 				{
 					PoolManager.Pools["danP"].Spawn(danP4, pos, Quaternion.identity);
-                    top.gameObject.SetActive(false);
-                    top.gameObject.SetActive(true);
+                    top2.gameObject.SetActive(false);
+                    top2.gameObject.SetActive(true);
                 }
 				else if (loaidan == 3)
 				{

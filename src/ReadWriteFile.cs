@@ -12,7 +12,7 @@ public class ReadWriteFile{
 	{
 		try {
 			BinaryFormatter bf = new BinaryFormatter ();
-			FileStream f = File.Create (Application.persistentDataPath + "/" + fileName + defaultExtention);
+			using FileStream f = File.Create (Application.persistentDataPath + "/" + fileName + defaultExtention);
 			bf.Serialize (f, data);
 			f.Close ();
 		} catch (Exception e) {
@@ -23,7 +23,7 @@ public class ReadWriteFile{
 	{
 		if (File.Exists (Application.persistentDataPath + "/" + fileName + defaultExtention)) {
 			BinaryFormatter bf = new BinaryFormatter ();
-			FileStream f = File.Open (Application.persistentDataPath + "/" + fileName + defaultExtention, FileMode.Open);
+			using FileStream f = File.Open (Application.persistentDataPath + "/" + fileName + defaultExtention, FileMode.Open);
 			T data = (T)bf.Deserialize (f);
 			f.Close ();
 			return data;

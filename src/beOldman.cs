@@ -72,8 +72,8 @@ public class beOldman : ItemBase {
 		v2 = new Vector2 (Random.Range (150, 200), 350);
 		v1 = new Vector2 (-Random.Range (50, 100), 350);
 		float x ;
-		float y1 = Random.Range(3 , 4);
-		float y2 = Random.Range(-3 , -4);
+		float y1 = Random.Range(3f , 4f);
+		float y2 = Random.Range(-3f , -4f);
 		int i = Random.Range(0 , 3);
 		if(i<2)
 		{

@@ -50,9 +50,7 @@ public class danPControll : MonoBehaviour {
         transform.Translate(Vector3.right * speed * Time.deltaTime);
 
         // Despawns once the bullet leaves the orthographic view. Half-height is orthographicSize
-        // and half-width is size * aspect. The bottom test also uses the width term, so it goes
-        // farther below the screen. For example, size 5 and aspect 16/9 give a bottom limit 8.9
-        // below the camera, not 5.
+        // and half-width is size * aspect.
         if (transform.position.y > Camera.main.transform.position.y + Camera.main.orthographicSize)
         {
             PoolManager.Pools["danP"].Despawn(transform);
@@ -65,7 +63,7 @@ public class danPControll : MonoBehaviour {
         {
             PoolManager.Pools["danP"].Despawn(transform);
         }
-        else if (transform.position.y < Camera.main.transform.position.y - Camera.main.orthographicSize * Camera.main.aspect)
+        else if (transform.position.y < Camera.main.transform.position.y - Camera.main.orthographicSize)
         {
             PoolManager.Pools["danP"].Despawn(transform);
         }

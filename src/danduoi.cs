@@ -18,8 +18,8 @@ public class danduoi : MonoBehaviour {
         Target = GameObject.Find("PlayerControl").transform;
         Velocity.x = Random.Range(-3f, 3f);
         Velocity.y = Random.Range(-3f, 3f);
-        // Normalizing keeps the speed at 1. If both random values were 0, normalized would give
-        // zero and the missile would start still.
+        // Normalizing keeps only the direction; TruyDuoi moves it at Speed. If both random values
+        // were 0, normalized would give zero and the missile would start still.
         Velocity = Velocity.normalized;
     }
 	
@@ -45,8 +45,7 @@ public class danduoi : MonoBehaviour {
         // straight at the hero each frame.
         _steering = (_desiredVelocity - Velocity) * SteeringForce;
         Velocity = (Velocity + _steering).normalized;
-        // Speed is unused here. Movement is always 1 unit per second.
-        transform.position += (Vector3)(Velocity * 1 * Time.deltaTime);
+        transform.position += (Vector3)(Velocity * Speed * Time.deltaTime);
     }
 
     void OnTriggerEnter2D(Collider2D other)

@@ -76,6 +76,10 @@ public class EnemyTests
         Assert.False(Game.Manager.CanMove);
         Assert.Equal("tankrun", tank.GetComponent<Animator>().CurrentState);
         Assert.True(tank.transform.position.x < 15);
+        var missile = PoolManager.Pools["danE"].Spawn(tank.danTank2, tank.transform.position + Vector3.up * 2f, Quaternion.identity);
+        var from = missile.position;
+        Game.Wait(0.5f);
+        Assert.True(Vector3.Distance(from, missile.position) > 1);
         tank.health = 20;
         tank.tankDie();
         Assert.True(Game.Manager.CanMove);
@@ -220,6 +224,7 @@ public class EnemyTests
         Game.Wait(3);
         Assert.Contains(Game.Active("danE"), t => t.tag == "danhoa");
         flower.healthy = 0;
+        flower.FlowerDie();
         flower.FlowerDie();
         Assert.Equal(150, Hero.diem);
         Game.Wait(1.2f);

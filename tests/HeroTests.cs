@@ -86,11 +86,14 @@ public class HeroTests
         foreach (var (pickup, weapon, ammo, shot) in new[] { (Hero.danloai1, 1, 200, 4), (Hero.danloai2, 2, 20, 1), (Hero.danloai3, 3, 20, 1) })
         {
             PathologicalGames.PoolManager.Pools["ItemV"].Spawn(pickup, Hero.transform.position, Quaternion.identity);
-            Game.Wait(0.2f);
+            Game.Wait(0.5f);
             Assert.Equal(weapon, Hero.loaidan);
             Game.Click("Fire");
             Assert.Equal(ammo - shot, Hero.sldan);
             Assert.Equal((ammo - shot).ToString(), Hero.txtsldan.text);
+            Hero.btnBan();
+            Hero.btnBan();
+            Assert.Equal(ammo - 2 * shot, Hero.sldan);
         }
         Hero.sldan = 0;
         Game.Click("Fire");

@@ -65,6 +65,12 @@ public class MenuTests
         Assert.Equal(121, Game.Hero.timer);
 
         Game.Click("Pause");
+        Game.Manager.btnChoilai();
+        Game.Click("Mission1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Game.Manager.pause);
+
+        Game.Click("Pause");
         Game.Click("Back");
         Assert.True(Game.Shown("Start"));
         Assert.Empty(Game.Active("enemy"));
