@@ -21,7 +21,6 @@ public class Enemy1 : ItemBase {
 	private bool timeEhet;
 	private bool checkHet;
 
-    [SerializeField]
     private void RandomE () {
 		rd = Random.Range (0, 8);
 		if (rdban != 1) {
@@ -425,7 +424,7 @@ public class Enemy1 : ItemBase {
         StartCoroutine("EnemyDie");
     }
 
-    System.Collections.IEnumerator EnemyDie()
+    IEnumerator EnemyDie()
     {
 		// rd runs 0-19. A 3 calls SpawnVatPham and a 0 drops one of item[0..11], each a 1-in-20
 		// chance, so item needs at least 12 entries.

@@ -56,10 +56,7 @@ public class FishControl : MonoBehaviour
     {
         if (feeddie)
             return;
-        PoolManager.Pools["Explosion"].Spawn(
-            PlayerControl.Instance.EffectDanP2,
-               new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity
-        );
+        PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectDanP2, transform.position, Quaternion.identity);
 
         // Velocity is cleared first so the upward push of 200 gives the same bounce no matter how
         // the fish was moving.

@@ -94,7 +94,7 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 
 			if (go)
 			{
-				Thumb.anchoredPosition = Joytick.anchoredPosition + (move * Radius); ;
+				Thumb.anchoredPosition = Joytick.anchoredPosition + (move * Radius);
 				Delta = Thumb.anchoredPosition - Joytick.anchoredPosition;
 				Delta.Normalize();
 				OnMove.Invoke();

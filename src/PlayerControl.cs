@@ -137,7 +137,6 @@ public class PlayerControl : MonoBehaviour
         {
             _rigid.gravityScale = 2f;
             _velocity.x = - speedrun;
-            _velocity.x = - speedrun;
             if (PlayerLooksRight)
             {
                 PlayerLooksRight = false;
@@ -151,7 +150,7 @@ public class PlayerControl : MonoBehaviour
             if (!PlayerLooksRight)
             {
                 PlayerLooksRight = true;
-                RamboSprite.transform.localScale = new Vector3(RamboSpriteScale.x, RamboSpriteScale.y, RamboSpriteScale.z);
+                RamboSprite.transform.localScale = RamboSpriteScale;
             }
         }
         else if (Btn_NgoiLeft_bool && !btnBan_bool && _canmoveLeft)
@@ -171,7 +170,7 @@ public class PlayerControl : MonoBehaviour
             if (!PlayerLooksRight)
             {
                 PlayerLooksRight = true;
-                RamboSprite.transform.localScale = new Vector3(RamboSpriteScale.x, RamboSpriteScale.y, RamboSpriteScale.z);
+                RamboSprite.transform.localScale = RamboSpriteScale;
             }
         }         
         else
@@ -1117,12 +1116,12 @@ public class PlayerControl : MonoBehaviour
     public void PlayerDie2()
     {
         RamboDie();
-        Transform eff = PoolManager.Pools["Explosion"].Spawn(EffectFish, new Vector3(transform.position.x,transform.position.y - 0.3f, transform.position.z), Quaternion.identity);
+        PoolManager.Pools["Explosion"].Spawn(EffectFish, new Vector3(transform.position.x,transform.position.y - 0.3f, transform.position.z), Quaternion.identity);
     }
     public void PlayerDie3()
     {
         RamboDie();
-        Transform eff = PoolManager.Pools["Explosion"].Spawn(EffectPdie2, new Vector3(transform.position.x, transform.position.y - 0.3f, transform.position.z), Quaternion.identity);
+        PoolManager.Pools["Explosion"].Spawn(EffectPdie2, new Vector3(transform.position.x, transform.position.y - 0.3f, transform.position.z), Quaternion.identity);
     }
     public void RamboDie()
     {

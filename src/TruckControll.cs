@@ -92,7 +92,7 @@ public class TruckControll : ItemBase {
 
 	void Bandan()
 	{
-		Transform dan = (Transform)PoolManager.Pools["danE"].Spawn(danTruck , transform.position + Vector3.up*0.8f + Vector3.left ,Quaternion.identity);
+		Transform dan = PoolManager.Pools["danE"].Spawn(danTruck , transform.position + Vector3.up*0.8f + Vector3.left ,Quaternion.identity);
 		dan.GetComponent<Rigidbody2D> ().velocity = new Vector2 (-4f, 0);
 	}
 

@@ -71,23 +71,20 @@ public class beOldman : ItemBase {
 	{
 		v2 = new Vector2 (Random.Range (150, 200), 350);
 		v1 = new Vector2 (-Random.Range (50, 100), 350);
-		float x ;
 		float y1 = Random.Range(3f , 4f);
 		float y2 = Random.Range(-3f , -4f);
 		int i = Random.Range(0 , 3);
 		if(i<2)
 		{
-			x = y1;
-			PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectFish , transform.position + new Vector3(x ,-0.3f , 0) , Quaternion.identity);
-			GameObject Fish =  PoolManager.Pools["enemy"].Spawn (PlayerControl.Instance.Fish, transform.position + new Vector3 (x, 0, 0), Quaternion.identity).gameObject;
-			Fish.gameObject.GetComponent<Rigidbody2D> ().AddForce (v1);
+			PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectFish , transform.position + new Vector3(y1 ,-0.3f , 0) , Quaternion.identity);
+			GameObject Fish =  PoolManager.Pools["enemy"].Spawn (PlayerControl.Instance.Fish, transform.position + new Vector3 (y1, 0, 0), Quaternion.identity).gameObject;
+			Fish.GetComponent<Rigidbody2D> ().AddForce (v1);
 			Fish.transform.localScale = new Vector3(-1,1,1);
 		}
 		else
 		{
-			x = y2;
-			PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectFish , transform.position + new Vector3(x ,-0.3f , 0) , Quaternion.identity);
-			Transform Fish2 =  PoolManager.Pools["enemy"].Spawn (PlayerControl.Instance.Fish, transform.position + new Vector3 (x, 0, 0), Quaternion.identity);
+			PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectFish , transform.position + new Vector3(y2 ,-0.3f , 0) , Quaternion.identity);
+			Transform Fish2 =  PoolManager.Pools["enemy"].Spawn (PlayerControl.Instance.Fish, transform.position + new Vector3 (y2, 0, 0), Quaternion.identity);
 			Fish2.gameObject.GetComponent<Rigidbody2D> ().AddForce (v2);
 			Fish2.localScale = Vector3.one;
 		}

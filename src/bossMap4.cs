@@ -117,7 +117,7 @@ public class bossMap4 : ItemBase
         yield return new WaitForSeconds(1f);
         // Zero direction and distance make this an overlap test of a 1.3-radius circle 2 units
         // left of the boss.
-        RaycastHit2D target = Physics2D.CircleCast(new Vector3(transform.position.x - 2f, transform.position.y + 1.5f, transform.position.z), 1.3f, Vector2.zero, 0, (int)PlayerControl.Instance.PLayerMask);
+        RaycastHit2D target = Physics2D.CircleCast(new Vector3(transform.position.x - 2f, transform.position.y + 1.5f, transform.position.z), 1.3f, Vector2.zero, 0, PlayerControl.Instance.PLayerMask);
         if (target.collider != null)
         {
             PlayerControl.Instance.PlayerDie();

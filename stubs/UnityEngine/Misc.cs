@@ -285,9 +285,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.All)]
-    public sealed class SerializeField : Attribute { }
-
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
 
