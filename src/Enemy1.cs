@@ -35,7 +35,7 @@ public class Enemy1 : ItemBase {
 		
 		// A pooled enemy comes back after a death fade with its collider disabled, so both are
 		// restored here.
-		GetComponent<SpriteRenderer> ().color=new Color(1,1,1,1);
+		GetComponent<SpriteRenderer> ().color=Color.white;
 		GetComponent<BoxCollider2D> ().enabled = true;
 		_isDie = false;
 		eAnimator = GetComponent<Animator>();

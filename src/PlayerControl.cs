@@ -1174,7 +1174,7 @@ public class PlayerControl : MonoBehaviour
 
             if (time >= 0.7f)
             {
-                ChanP.GetComponent<SpriteRenderer>().sharedMaterial.color = new Color(1, 1, 1, 1);
+                ChanP.GetComponent<SpriteRenderer>().sharedMaterial.color = Color.white;
                 // Clearing playerDie here ends the window in which PlayerDie ignores hits.
                 playerDie = false;
                 yield break;

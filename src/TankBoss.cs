@@ -127,11 +127,11 @@ public class TankBoss : ItemBase
 		while(true)
 		{
 			if (count <= 0) {
-				material.color = new Color (1, 1, 1, 1);
+				material.color = Color.white;
 				break;
 			}
 			if (check) {
-				material.color = new Color (1, 1, 1, 1);
+				material.color = Color.white;
 			} else {
 				material.color = new Color (1, 0.5f, 0.5f, 1);
 			}

@@ -18,7 +18,7 @@ public class TruckControll : ItemBase {
 	
 	void	OnEnable()
 	{
-		material.color = new Color (1, 1, 1, 1);
+		material.color = Color.white;
 		CancelInvoke ("Bandan");
 		health = 30 ;
 
@@ -26,7 +26,7 @@ public class TruckControll : ItemBase {
 
 	void OnDisable()
 	{
-		material.color = new Color (1, 1, 1, 1);
+		material.color = Color.white;
 		CancelInvoke ("Bandan");
 	}
 	void Update () 
@@ -74,11 +74,11 @@ public class TruckControll : ItemBase {
 		while(true)
 		{
 			if (count <= 0) {
-				material.color = new Color (1, 1, 1, 1);
+				material.color = Color.white;
 				break;
 			}
 			if (check) {
-				material.color = new Color (1, 1, 1, 1);
+				material.color = Color.white;
 			} else {
 				material.color = new Color (1, 0.5f, 0.5f, 1);
 			}

@@ -22,7 +22,7 @@ public class bossMap4 : ItemBase
     /// </summary>
     private void OnEnable()
     {
-        material.color = new Color(1, 1, 1, 1);
+        material.color = Color.white;
         check = false;
         health = 80;
         left = false;
@@ -200,13 +200,13 @@ public class bossMap4 : ItemBase
         while (count > 0)
         {
             if (check)
-                material.color = new Color(1, 1, 1, 1);
+                material.color = Color.white;
             else
                 material.color = new Color(1, 0.5f, 0.5f, 1);
             check = !check;
             --count;
             yield return new WaitForSeconds(0.1f);
         }
-        material.color = new Color(1, 1, 1, 1);
+        material.color = Color.white;
     }
 }
