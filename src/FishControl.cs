@@ -9,7 +9,7 @@ public class FishControl : MonoBehaviour
 {
     public float speed;
     Rigidbody2D _rigid;
-    bool feeddie=false;
+    bool dead=false;
     // Use this for initialization
     void Start()
     {
@@ -22,13 +22,13 @@ public class FishControl : MonoBehaviour
     private void OnEnable()
     {
         GetComponent<SpriteRenderer>().color = Color.white;
-        feeddie = false;
+        dead = false;
 
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
         if (other.tag == "vachamp")
-            if (!PlayerControl.Instance.playerDie&&!feeddie)
+            if (!PlayerControl.Instance.playerDie&&!dead)
             {
                 PlayerControl.Instance.PlayerDie();
                 PoolManager.Pools["enemy"].Despawn(transform);
@@ -49,12 +49,12 @@ public class FishControl : MonoBehaviour
         }
     }
     /// <summary>
-    /// Runs only once per spawn; feeddie blocks further calls and stops the fish from killing the
+    /// Runs only once per spawn; the dead flag blocks further calls and stops the fish from killing the
     /// player while it falls away.
     /// </summary>
     public void FishDie()
     {
-        if (feeddie)
+        if (dead)
             return;
         PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectDanP2, transform.position, Quaternion.identity);
 
@@ -65,6 +65,6 @@ public class FishControl : MonoBehaviour
 
         PlayerControl.Instance.anDiem(100);
         GetComponent<SpriteRenderer>().color = Color.green;
-        feeddie = true;
+        dead = true;
     }
 }

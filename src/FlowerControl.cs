@@ -52,10 +52,10 @@ public class FlowerControl : ItemBase
         }
         transform.localScale = localScale;
 
-        float abba = Vector2.Distance(transform.position, PlayerControl.Instance.postP);
+        float distance = Vector2.Distance(transform.position, PlayerControl.Instance.postP);
         // Within 1.5 units the bite animation is started every frame, overriding the random
         // choice.
-        if (abba < 1.5f)
+        if (distance < 1.5f)
         {
             ani.Play("FlowerDanh");
         }
@@ -90,8 +90,8 @@ public class FlowerControl : ItemBase
     {
         // A CircleCast with zero distance works as an overlap test: a circle of radius 1.3 centred
         // half a unit above the flower.
-        RaycastHit2D _hitLeft = Physics2D.CircleCast(transform.position + Vector3.up * 0.5f, 1.3f, Vector2.zero, 0, PlayerControl.Instance.PLayerMask);
-        if (_hitLeft.collider != null)
+        RaycastHit2D hit = Physics2D.CircleCast(transform.position + Vector3.up * 0.5f, 1.3f, Vector2.zero, 0, PlayerControl.Instance.PLayerMask);
+        if (hit.collider != null)
         {
             PlayerControl.Instance.PlayerDie();
         }
@@ -99,8 +99,8 @@ public class FlowerControl : ItemBase
     void FlowerBan()
     {
         // Values 0 to 2 skip the shot, so about 70% of shooting animations actually fire.
-        int balbal= Random.Range(0, 10);
-        if (balbal < 3)
+        int rd = Random.Range(0, 10);
+        if (rd < 3)
             return;
 
         // Three shots from one unit above the flower, with vertical speeds of 1, 0 and -1, fan out

@@ -46,8 +46,8 @@ public class GemFacebookController : MonoBehaviour
         if (!String.IsNullOrEmpty(result.Url))
         {
             var query = new Uri(result.Url).Query;
-            var appin = query.IndexOf("request_ids");
-            if (appin != -1)
+            var requestIds = query.IndexOf("request_ids");
+            if (requestIds != -1)
             {
             }
         }
@@ -153,10 +153,10 @@ public class GemFacebookController : MonoBehaviour
         {
             foreach (object q in result.ResultList)
             {
-                var test = new GameObject();
-                test.transform.parent = GameObject.Find("Grid").transform;
-                var tese2 = test.AddComponent<Text>();
-                tese2.text = q.ToString();
+                var entry = new GameObject();
+                entry.transform.parent = GameObject.Find("Grid").transform;
+                var entryText = entry.AddComponent<Text>();
+                entryText.text = q.ToString();
             }
         }, null);
         FB.Mobile.ShareDialogMode = ShareDialogMode.FEED;

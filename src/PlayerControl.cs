@@ -703,7 +703,7 @@ public class PlayerControl : MonoBehaviour
     /// </summary>
     IEnumerator BanLienTiep(int max)
     {
-        int cout = 0;
+        int count = 0;
         while (true)
         {
             if(loaidan == 2)
@@ -855,9 +855,9 @@ public class PlayerControl : MonoBehaviour
                     PoolManager.Pools["danP"].Spawn(danP, pos, Quaternion.identity);
                 }
             }
-            cout += 1;
+            count += 1;
             yield return new WaitForSeconds(0.1f);
-            if (cout >= max)
+            if (count >= max)
                 yield break;
         }
     }

@@ -10,13 +10,13 @@ public class TankBoss : ItemBase
 	public Transform EffectTank;
 	public int health ;
 	public Transform danTank2;
-	Animator tankBoss;
+	Animator tankAni;
 	bool ban;
 	bool active;
 	// Use this for initialization
 	void Start () {
 	
-		tankBoss = GetComponent<Animator> ();
+		tankAni = GetComponent<Animator> ();
 
 	}
 	
@@ -36,17 +36,17 @@ public class TankBoss : ItemBase
 			{
 				if (PlayerControl.Instance.transform.position.x < transform.position.x) 
 				{
-					tankBoss.Play ("tankrun");
+					tankAni.Play ("tankrun");
 					transform.Translate (Vector3.left * 0.5f * Time.deltaTime);
 				}
 				else
 				{
-					tankBoss.Play ("tankban");
+					tankAni.Play ("tankban");
 				}
 			} 
 			else 
 			{
-				tankBoss.Play ("tankban");
+				tankAni.Play ("tankban");
 			}
 		}
 	}
@@ -108,7 +108,7 @@ public class TankBoss : ItemBase
 		{
 			if(health <=20)
 			{
-				tankBoss.Play("tankdie");
+				tankAni.Play("tankdie");
 			
 				ManagerController.Ins.CanMove = true;
 			}

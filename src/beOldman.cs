@@ -8,8 +8,8 @@ public class beOldman : ItemBase {
 	float speed;
 	float time;
 	Animator ani;
-	Vector2 v2;
-	Vector2 v1;
+	Vector2 forceRight;
+	Vector2 forceLeft;
 	int vacham =1;
 	// Use this for initialization
 	void Start () 
@@ -69,23 +69,23 @@ public class beOldman : ItemBase {
 	}
 	void Sinhca()
 	{
-		v2 = new Vector2 (Random.Range (150, 200), 350);
-		v1 = new Vector2 (-Random.Range (50, 100), 350);
-		float y1 = Random.Range(3f , 4f);
-		float y2 = Random.Range(-3f , -4f);
+		forceRight = new Vector2 (Random.Range (150, 200), 350);
+		forceLeft = new Vector2 (-Random.Range (50, 100), 350);
+		float offsetRight = Random.Range(3f , 4f);
+		float offsetLeft = Random.Range(-3f , -4f);
 		int i = Random.Range(0 , 3);
 		if(i<2)
 		{
-			PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectFish , transform.position + new Vector3(y1 ,-0.3f , 0) , Quaternion.identity);
-			GameObject Fish =  PoolManager.Pools["enemy"].Spawn (PlayerControl.Instance.Fish, transform.position + new Vector3 (y1, 0, 0), Quaternion.identity).gameObject;
-			Fish.GetComponent<Rigidbody2D> ().AddForce (v1);
+			PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectFish , transform.position + new Vector3(offsetRight ,-0.3f , 0) , Quaternion.identity);
+			GameObject Fish =  PoolManager.Pools["enemy"].Spawn (PlayerControl.Instance.Fish, transform.position + new Vector3 (offsetRight, 0, 0), Quaternion.identity).gameObject;
+			Fish.GetComponent<Rigidbody2D> ().AddForce (forceLeft);
 			Fish.transform.localScale = new Vector3(-1,1,1);
 		}
 		else
 		{
-			PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectFish , transform.position + new Vector3(y2 ,-0.3f , 0) , Quaternion.identity);
-			Transform Fish2 =  PoolManager.Pools["enemy"].Spawn (PlayerControl.Instance.Fish, transform.position + new Vector3 (y2, 0, 0), Quaternion.identity);
-			Fish2.gameObject.GetComponent<Rigidbody2D> ().AddForce (v2);
+			PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectFish , transform.position + new Vector3(offsetLeft ,-0.3f , 0) , Quaternion.identity);
+			Transform Fish2 =  PoolManager.Pools["enemy"].Spawn (PlayerControl.Instance.Fish, transform.position + new Vector3 (offsetLeft, 0, 0), Quaternion.identity);
+			Fish2.gameObject.GetComponent<Rigidbody2D> ().AddForce (forceRight);
 			Fish2.localScale = Vector3.one;
 		}
 	}
