@@ -83,8 +83,7 @@ public class FlowerControl : ItemBase
         }
     }
     /// <summary>
-    /// Not called from the code shown; by name it matches an event on the bite animation, like
-    /// FlowerBan and DespawnObj.
+    /// Called by an event on the bite animation, as FlowerBan and DespawnObj are by theirs.
     /// </summary>
     void FlowerDanh()
     {

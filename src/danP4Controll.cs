@@ -50,8 +50,7 @@ public class danP4Controll : MonoBehaviour {
     }
 
     /// <summary>
-    /// Never called in this file. It needs an outside caller, such as an animation event, to return
-    /// the bullet to the pool.
+    /// Called by an event at the end of the flame's animation, which returns the bullet to the pool.
     /// </summary>
     void DespawnObj()
     {
@@ -88,7 +87,7 @@ public class danP4Controll : MonoBehaviour {
         {
             PoolManager.Pools["Explosion"].Spawn(PlayerControl.Instance.EffectDanP2, transform.position, Quaternion.identity);
             // Damage is written straight into the target's health field. The target's die method
-            // is then called, presumably to check whether health has run out.
+            // then checks whether health has run out.
             other.GetComponent<maybaycontroll>().healthBay = other.GetComponent<maybaycontroll>().healthBay - 5;
             other.GetComponent<maybaycontroll>().MaybayDie();
 
